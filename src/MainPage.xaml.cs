@@ -27,6 +27,7 @@ namespace AccommodationSearch
         public MainPage()
         {
             this.InitializeComponent();
+            myMap.Credentials = AppID; //ビングマップにAPIキーを設定
         }
 
         //画面を表示したときに実行される
